@@ -122,6 +122,8 @@ namespace PandaPanic
         public PandaPanic()
         {
             graphics = new GraphicsDeviceManager(this);
+            graphics.PreferredBackBufferWidth = 960;
+            graphics.PreferredBackBufferHeight = 544;
             Content.RootDirectory = "Content";
         }
 
@@ -379,7 +381,7 @@ namespace PandaPanic
             KeyboardState keyState = Keyboard.GetState();
             if (keyState.IsKeyDown(Keys.Escape))
             {
-                
+                Exit();
             } 
 
             #endregion

@@ -1,0 +1,72 @@
+using System;
+using System.Reflection;
+using Microsoft.Xna.Framework.Audio;
+using VirtualGamePad;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace PandaPanic.Tests
+{
+	/// <summary>
+	/// A real game, as Program makes it, run one frame at a time with a virtual gamepad as pad 0.
+	/// </summary>
+	sealed class GameDriver : IDisposable
+	{
+		public readonly PandaPanic Game = new PandaPanic();
+		readonly IntPtr pad;
+
+		public GameDriver()
+		{
+			pad = VirtualPads.Attach(1)[0];
+			Frames(1);
+		}
+
+		public void Frames(int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				VirtualPads.SDL_JoystickUpdate();
+				Game.RunOneFrame();
+			}
+		}
+
+		public void Set(string name, float value) => VirtualPads.Set(pad, name, value);
+
+		/// <summary>
+		/// Presses a button for two frames and lets it go for two.
+		/// </summary>
+		public void Press(string name)
+		{
+			Set(name, 1);
+			Frames(2);
+			Set(name, 0);
+			Frames(2);
+		}
+
+		public T Get<T>(string field) =>
+			(T)typeof(PandaPanic).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(Game);
+
+		/// <summary>
+		/// Holds a button or D-pad direction for count frames and lets it go for one.
+		/// </summary>
+		public void Hold(string name, int count)
+		{
+			Set(name, 1);
+			Frames(count);
+			Set(name, 0);
+			Frames(1);
+		}
+
+		public void Dispose() => End(Game);
+
+		public static void End(PandaPanic game)
+		{
+			// The game leaves its song playing when it ends, as the process ends with it.
+			((IDisposable)typeof(PandaPanic).GetField("songPlayer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game)).Dispose();
+			game.Dispose();
+			// MonoGame shuts its sound system down with a Game and starts it once a process: let
+			// the next test's game start it again.
+			typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		}
+	}
+}
