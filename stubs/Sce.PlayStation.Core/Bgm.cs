@@ -4,6 +4,7 @@
 // DynamicSoundEffectInstance plays the samples.
 using System;
 using System.IO;
+using System.Reflection;
 using Microsoft.Xna.Framework.Audio;
 using NLayer;
 
@@ -53,6 +54,9 @@ namespace Sce.PlayStation.Core.Audio
 			// A tenth of a second of 16-bit samples a buffer.
 			buffer = new byte[mpeg.SampleRate / 10 * mpeg.Channels * 2];
 			instance.BufferNeeded += (sender, e) => SubmitNext();
+			// The music's volume is its own, as the platform's is: MonoGame leaves XACT sounds out of
+			// SoundEffect.MasterVolume, which the game turns down for its sound effects alone.
+			typeof(SoundEffectInstance).GetField("_isXAct", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(instance, true);
 		}
 
 		public void Play()
