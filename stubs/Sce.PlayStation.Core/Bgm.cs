@@ -43,7 +43,6 @@ namespace Sce.PlayStation.Core.Audio
 
 		public float Volume
 		{
-			get { return instance.Volume; }
 			set { instance.Volume = value; }
 		}
 

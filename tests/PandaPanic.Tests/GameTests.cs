@@ -17,7 +17,8 @@ namespace PandaPanic.Tests
 			game.Press("A");
 			for (int i = 0; i < 3; i++)
 				game.Press("DPadDown");
-			game.Press("A");
+			// Let go at once: green stabs with A, and a spawn on top of pink would end the round.
+			game.Hold("A", 1);
 		}
 
 		static List<AI> DeadAI(GameDriver game) =>
@@ -36,7 +37,7 @@ namespace PandaPanic.Tests
 				var pink = game.Get<Player>("player1");
 				var at = target().getPos();
 				float dx = at.X - green.X, dy = at.Y - green.Y;
-				bool clearOfPink = target() == pink || Vector2Distance(pink.getPos(), green) > 50;
+				bool clearOfPink = target() == pink || Vector2Distance(pink.getPos(), green) > 60;
 				game.Set("RightX", Math.Abs(dx) > 4 ? Math.Sign(dx) : 0);
 				game.Set("RightY", Math.Abs(dy) > 4 ? -Math.Sign(dy) : 0);
 				game.Set("A", Math.Abs(dx) < 16 && Math.Abs(dy) < 16 && clearOfPink ? 1 : 0);
@@ -189,7 +190,7 @@ namespace PandaPanic.Tests
 			Assert.Equal(2, game.Get<int>("maxRound"));
 			game.Press("DPadDown");
 			game.Press("DPadDown");
-			game.Press("A");
+			game.Hold("A", 1);
 			Assert.Equal(4, game.Get<int>("stateNum"));
 
 			StabAnAI(game);
