@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
 using System.Threading;
+using Microsoft.Xna.Framework;
 using Xunit;
 
 namespace PandaPanic.Tests
@@ -37,7 +38,7 @@ namespace PandaPanic.Tests
 				var pink = game.Get<Player>("player1");
 				var at = target().getPos();
 				float dx = at.X - green.X, dy = at.Y - green.Y;
-				bool clearOfPink = target() == pink || Vector2Distance(pink.getPos(), green) > 60;
+				bool clearOfPink = target() == pink || Vector2.Distance(pink.getPos(), green) > 60;
 				game.Set("RightX", Math.Abs(dx) > 4 ? Math.Sign(dx) : 0);
 				game.Set("RightY", Math.Abs(dy) > 4 ? -Math.Sign(dy) : 0);
 				game.Set("A", Math.Abs(dx) < 16 && Math.Abs(dy) < 16 && clearOfPink ? 1 : 0);
@@ -51,9 +52,6 @@ namespace PandaPanic.Tests
 			return clock;
 		}
 
-		static float Vector2Distance(Microsoft.Xna.Framework.Vector2 a, Microsoft.Xna.Framework.Vector2 b) =>
-			Microsoft.Xna.Framework.Vector2.Distance(a, b);
-
 		/// <summary>
 		/// Green stabs the live AI panda nearest to it, away from pink.
 		/// </summary>
@@ -65,8 +63,8 @@ namespace PandaPanic.Tests
 				var green = game.Get<Player>("player2").getPos();
 				var pink = game.Get<Player>("player1").getPos();
 				return game.Get<List<Moveable>>("moveables").OfType<AI>()
-					.Where(a => !a.dead && Vector2Distance(a.getPos(), pink) > 80)
-					.OrderBy(a => Vector2Distance(a.getPos(), green)).First();
+					.Where(a => !a.dead && Vector2.Distance(a.getPos(), pink) > 80)
+					.OrderBy(a => Vector2.Distance(a.getPos(), green)).First();
 			}, () => DeadAI(game).Count > dead);
 		}
 
@@ -162,7 +160,7 @@ namespace PandaPanic.Tests
 			StabAnAI(game);
 			var killed = DeadAI(game);
 			Assert.All(killed, a => Assert.Equal(5, a.type));
-			Assert.All(killed, a => Assert.Equal(Microsoft.Xna.Framework.Vector2.Zero, a.speed));
+			Assert.All(killed, a => Assert.Equal(Vector2.Zero, a.speed));
 			Assert.Equal(before - 5 * (killed.Count - dead), green.score.score);
 			Assert.False(game.Get<bool>("pause"));
 
