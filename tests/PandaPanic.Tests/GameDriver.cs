@@ -37,10 +37,8 @@ namespace PandaPanic.Tests
 		/// </summary>
 		public void Press(string name)
 		{
-			Set(name, 1);
-			Frames(2);
-			Set(name, 0);
-			Frames(2);
+			Hold(name, 2);
+			Frames(1);
 		}
 
 		public T Get<T>(string field) =>
@@ -57,13 +55,11 @@ namespace PandaPanic.Tests
 			Frames(1);
 		}
 
-		public void Dispose() => End(Game);
-
-		public static void End(PandaPanic game)
+		public void Dispose()
 		{
 			// The game leaves its song playing when it ends, as the process ends with it.
-			((IDisposable)typeof(PandaPanic).GetField("songPlayer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game)).Dispose();
-			game.Dispose();
+			Get<IDisposable>("songPlayer").Dispose();
+			Game.Dispose();
 			// MonoGame shuts its sound system down with a Game and starts it once a process: let
 			// the next test's game start it again.
 			typeof(SoundEffect).GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);

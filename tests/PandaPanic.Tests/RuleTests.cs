@@ -127,7 +127,7 @@ namespace PandaPanic.Tests
 
 	public class MovementTests
 	{
-		static Texture2D Texture() => (Texture2D)RuntimeHelpers.GetUninitializedObject(typeof(Texture2D));
+		internal static Texture2D Texture() => (Texture2D)RuntimeHelpers.GetUninitializedObject(typeof(Texture2D));
 
 		static void Invoke(AI ai, string pattern) =>
 			typeof(AI).GetMethod(pattern, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ai, null);
@@ -194,15 +194,14 @@ namespace PandaPanic.Tests
 
 	public class PlayerTests
 	{
-		static Texture2D Texture() => (Texture2D)RuntimeHelpers.GetUninitializedObject(typeof(Texture2D));
-
 		[Fact]
 		public void SetPosPicksTheSpriteOfTheLongerMove()
 		{
 			new Font(null);
 			Player player = new Player(null, new Vector2(100, 50), new Vector2(960, 544), null);
-			Texture2D up = Texture(), down = Texture(), left = Texture(), right = Texture();
-			player.initSprites(up, down, left, right, Texture(), Texture(), Texture(), Texture(), Texture());
+			Texture2D up = MovementTests.Texture(), down = MovementTests.Texture(), left = MovementTests.Texture(), right = MovementTests.Texture();
+			Texture2D other = MovementTests.Texture();
+			player.initSprites(up, down, left, right, other, other, other, other, other);
 			foreach ((Vector2 to, Texture2D sprite) in new[] { (new Vector2(90, 52), left), (new Vector2(95, 48), right),
 				(new Vector2(95, 44), down), (new Vector2(99, 48), up), (new Vector2(99, 48), up), (new Vector2(99.7f, 42.2f), down) })
 			{
