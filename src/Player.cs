@@ -299,11 +299,13 @@ namespace PandaPanic
 		public Texture2D getTexture() { return texture; }
 
 		/// <summary>
-		/// In network mode the keyboard drives this player. Otherwise all four pad handlers run,
-		/// and each returns unless playerNum matches.
+		/// In network mode the keyboard drives this player while it is alive. Otherwise all four pad
+		/// handlers run, and each returns unless playerNum matches.
 		/// </summary>
 		public void move() {
 			if (PandaPanic.networkMode) {
+				if (!playerIsAlive)
+					return;
 				setTexture(upsprite);
 				// Shift wins over Control when both are held. Speeds are run 1.5, stealth 0.4 and
 				// walk 1.0 pixels a frame.
@@ -552,35 +554,14 @@ namespace PandaPanic
 							if (input.ThumbSticks.Left.Y == 0 && input.ThumbSticks.Left.X == 0) {
 								setTexture (bluePandaUp);
 							}
-							// D-pad steps are speed times 5 downward and speed times 4 in the
-							// other directions. Running gives 7.5 and 6 pixels, walking gives 5
-							// and 4.
-							if (GamePad.GetState (PlayerIndex.Two).DPad.Down == ButtonState.Pressed) {
-
-								position.Y += speed * 5;
-								setTexture (bluePandaUp);
-							}
-							if (GamePad.GetState (PlayerIndex.Two).DPad.Up == ButtonState.Pressed) {
-
-								position.Y -= speed * 4;
-								setTexture (bluePandaDown);
-							}
-							if (GamePad.GetState (PlayerIndex.Two).DPad.Left == ButtonState.Pressed) {
-								position.X -= speed * 4;
-								setTexture (bluePandaLeft);
-							}
-							if (GamePad.GetState (PlayerIndex.Two).DPad.Right == ButtonState.Pressed) {
-								position.X += speed * 4;
-								setTexture (bluePandaRight);
-							}
 							if (GamePad.GetState (PlayerIndex.Two).Buttons.A == ButtonState.Pressed) {
-								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(0).DPad.Left == ButtonState.Pressed) {
+								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(PlayerIndex.Two).DPad.Left == ButtonState.Pressed) {
 									setTexture(bluePandaLeftStab);
-								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(0).DPad.Down == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(PlayerIndex.Two).DPad.Down == ButtonState.Pressed) {
 									setTexture(bluePandaFrontStab);
-								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(0).DPad.Right == ButtonState.Pressed) {
+								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(PlayerIndex.Two).DPad.Right == ButtonState.Pressed) {
 									setTexture(bluePandaRightStab);
-								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(0).DPad.Up == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(PlayerIndex.Two).DPad.Up == ButtonState.Pressed) {
 									setTexture(bluePandaBackStab);
 								} else {
 									setTexture(bluePandaFrontStab);
@@ -606,6 +587,9 @@ namespace PandaPanic
 								setTexture (bluePandaUp);
 							}
 						
+							// D-pad steps are speed times 5 downward and speed times 4 in the
+							// other directions. Running gives 7.5 and 6 pixels, walking gives 5
+							// and 4.
 							if (GamePad.GetState (PlayerIndex.Two).DPad.Down == ButtonState.Pressed) {
 
 								position.Y += speed * 5;
@@ -625,13 +609,13 @@ namespace PandaPanic
 								setTexture (bluePandaRight);
 							}
 							if (GamePad.GetState (PlayerIndex.Two).Buttons.A == ButtonState.Pressed) {
-								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(0).DPad.Left == ButtonState.Pressed) {
+								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(PlayerIndex.Two).DPad.Left == ButtonState.Pressed) {
 									setTexture(bluePandaLeftStab);
-								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(0).DPad.Down == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(PlayerIndex.Two).DPad.Down == ButtonState.Pressed) {
 									setTexture(bluePandaFrontStab);
-								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(0).DPad.Right == ButtonState.Pressed) {
+								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(PlayerIndex.Two).DPad.Right == ButtonState.Pressed) {
 									setTexture(bluePandaRightStab);
-								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(0).DPad.Up == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(PlayerIndex.Two).DPad.Up == ButtonState.Pressed) {
 									setTexture(bluePandaBackStab);
 								}
 								attack();
@@ -662,32 +646,14 @@ namespace PandaPanic
 								setTexture (bluePandaUp);
 							}
 							
-							if (GamePad.GetState (PlayerIndex.Two).DPad.Down == ButtonState.Pressed) {
-
-								position.Y += speed * 5;
-								setTexture (bluePandaUp);
-							}
-							if (GamePad.GetState (PlayerIndex.Two).DPad.Up == ButtonState.Pressed) {
-
-								position.Y -= speed * 4;
-								setTexture (bluePandaDown);
-							}
-							if (GamePad.GetState (PlayerIndex.Two).DPad.Left == ButtonState.Pressed) {
-								position.X -= speed * 4;
-								setTexture (bluePandaLeft);
-							}
-							if (GamePad.GetState (PlayerIndex.Two).DPad.Right == ButtonState.Pressed) {
-								position.X += speed * 4;
-								setTexture (bluePandaRight);
-							}
 							if (GamePad.GetState (PlayerIndex.Two).Buttons.A == ButtonState.Pressed) {
-								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(0).DPad.Left == ButtonState.Pressed) {
+								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(PlayerIndex.Two).DPad.Left == ButtonState.Pressed) {
 									setTexture(bluePandaLeftStab);
-								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(0).DPad.Down == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(PlayerIndex.Two).DPad.Down == ButtonState.Pressed) {
 									setTexture(bluePandaFrontStab);
-								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(0).DPad.Right == ButtonState.Pressed) {
+								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(PlayerIndex.Two).DPad.Right == ButtonState.Pressed) {
 									setTexture(bluePandaRightStab);
-								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(0).DPad.Up == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(PlayerIndex.Two).DPad.Up == ButtonState.Pressed) {
 									setTexture(bluePandaBackStab);
 								} else {
 									setTexture(bluePandaFrontStab);
@@ -730,13 +696,13 @@ namespace PandaPanic
 								setTexture (bluePandaRight);
 							}
 							if (GamePad.GetState (PlayerIndex.Two).Buttons.A == ButtonState.Pressed) {
-								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(0).DPad.Left == ButtonState.Pressed) {
+								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(PlayerIndex.Two).DPad.Left == ButtonState.Pressed) {
 									setTexture(bluePandaLeftStab);
-								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(0).DPad.Down == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(PlayerIndex.Two).DPad.Down == ButtonState.Pressed) {
 									setTexture(bluePandaFrontStab);
-								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(0).DPad.Right == ButtonState.Pressed) {
+								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(PlayerIndex.Two).DPad.Right == ButtonState.Pressed) {
 									setTexture(bluePandaRightStab);
-								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(0).DPad.Up == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(PlayerIndex.Two).DPad.Up == ButtonState.Pressed) {
 									setTexture(bluePandaBackStab);
 								} else {
 									setTexture(bluePandaFrontStab);
@@ -788,32 +754,14 @@ namespace PandaPanic
 								setTexture (whitePandaUp);
 							}
 
-							if (GamePad.GetState (PlayerIndex.Three).DPad.Down == ButtonState.Pressed) {
-
-								position.Y += speed * 5;
-								setTexture (whitePandaUp);
-							}
-							if (GamePad.GetState (PlayerIndex.Three).DPad.Up == ButtonState.Pressed) {
-
-								position.Y -= speed * 4;
-								setTexture (whitePandaDown);
-							}
-							if (GamePad.GetState (PlayerIndex.Three).DPad.Left == ButtonState.Pressed) {
-								position.X -= speed * 4;
-								setTexture (whitePandaLeft);
-							}
-							if (GamePad.GetState (PlayerIndex.Three).DPad.Right == ButtonState.Pressed) {
-								position.X += speed * 4;
-								setTexture (whitePandaRight);
-							}
 							if (GamePad.GetState (PlayerIndex.Three).Buttons.A == ButtonState.Pressed) {
-								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(0).DPad.Left == ButtonState.Pressed) {
+								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(PlayerIndex.Three).DPad.Left == ButtonState.Pressed) {
 									setTexture(whitePandaLeftStab);
-								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(0).DPad.Down == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(PlayerIndex.Three).DPad.Down == ButtonState.Pressed) {
 									setTexture(whitePandaFrontStab);
-								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(0).DPad.Right == ButtonState.Pressed) {
+								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(PlayerIndex.Three).DPad.Right == ButtonState.Pressed) {
 									setTexture(whitePandaRightStab);
-								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(0).DPad.Up == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(PlayerIndex.Three).DPad.Up == ButtonState.Pressed) {
 									setTexture(whitePandaBackStab);
 								} else {
 									setTexture(whitePandaFrontStab);
@@ -858,13 +806,13 @@ namespace PandaPanic
 								setTexture (whitePandaRight);
 							}
 							if (GamePad.GetState (PlayerIndex.Three).Buttons.A == ButtonState.Pressed) {
-								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(0).DPad.Left == ButtonState.Pressed) {
+								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(PlayerIndex.Three).DPad.Left == ButtonState.Pressed) {
 									setTexture(whitePandaLeftStab);
-								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(0).DPad.Down == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(PlayerIndex.Three).DPad.Down == ButtonState.Pressed) {
 									setTexture(whitePandaFrontStab);
-								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(0).DPad.Right == ButtonState.Pressed) {
+								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(PlayerIndex.Three).DPad.Right == ButtonState.Pressed) {
 									setTexture(whitePandaRightStab);
-								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(0).DPad.Up == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(PlayerIndex.Three).DPad.Up == ButtonState.Pressed) {
 									setTexture(whitePandaBackStab);
 								} else {
 									setTexture(whitePandaFrontStab);
@@ -897,32 +845,14 @@ namespace PandaPanic
 								setTexture (whitePandaUp);
 							}
 
-							if (GamePad.GetState (PlayerIndex.Three).DPad.Down == ButtonState.Pressed) {
-
-								position.Y += speed * 5;
-								setTexture (whitePandaUp);
-							}
-							if (GamePad.GetState (PlayerIndex.Three).DPad.Up == ButtonState.Pressed) {
-
-								position.Y -= speed * 4;
-								setTexture (whitePandaDown);
-							}
-							if (GamePad.GetState (PlayerIndex.Three).DPad.Left == ButtonState.Pressed) {
-								position.X -= speed * 4;
-								setTexture (whitePandaLeft);
-							}
-							if (GamePad.GetState (PlayerIndex.Three).DPad.Right == ButtonState.Pressed) {
-								position.X += speed * 4;
-								setTexture (whitePandaRight);
-							}
 							if (GamePad.GetState (PlayerIndex.Three).Buttons.A == ButtonState.Pressed) {
-								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(0).DPad.Left == ButtonState.Pressed) {
+								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(PlayerIndex.Three).DPad.Left == ButtonState.Pressed) {
 									setTexture(whitePandaLeftStab);
-								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(0).DPad.Down == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(PlayerIndex.Three).DPad.Down == ButtonState.Pressed) {
 									setTexture(whitePandaFrontStab);
-								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(0).DPad.Right == ButtonState.Pressed) {
+								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(PlayerIndex.Three).DPad.Right == ButtonState.Pressed) {
 									setTexture(whitePandaRightStab);
-								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(0).DPad.Up == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(PlayerIndex.Three).DPad.Up == ButtonState.Pressed) {
 									setTexture(whitePandaBackStab);
 								} else {
 									setTexture(whitePandaFrontStab);
@@ -965,13 +895,13 @@ namespace PandaPanic
 								setTexture (whitePandaRight);
 							}
 							if (GamePad.GetState (PlayerIndex.Three).Buttons.A == ButtonState.Pressed) {
-								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(0).DPad.Left == ButtonState.Pressed) {
+								if (input.ThumbSticks.Left.X < 0 || GamePad.GetState(PlayerIndex.Three).DPad.Left == ButtonState.Pressed) {
 									setTexture(whitePandaLeftStab);
-								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(0).DPad.Down == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y < 0 || GamePad.GetState(PlayerIndex.Three).DPad.Down == ButtonState.Pressed) {
 									setTexture(whitePandaFrontStab);
-								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(0).DPad.Right == ButtonState.Pressed) {
+								} else if (input.ThumbSticks.Left.X > 0 || GamePad.GetState(PlayerIndex.Three).DPad.Right == ButtonState.Pressed) {
 									setTexture(whitePandaRightStab);
-								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(0).DPad.Up == ButtonState.Pressed) {
+								} else if(input.ThumbSticks.Left.Y > 0 || GamePad.GetState(PlayerIndex.Three).DPad.Up == ButtonState.Pressed) {
 									setTexture(whitePandaBackStab);
 								} else {
 									setTexture(whitePandaFrontStab);

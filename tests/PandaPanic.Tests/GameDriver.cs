@@ -13,11 +13,11 @@ namespace PandaPanic.Tests
 	sealed class GameDriver : IDisposable
 	{
 		public readonly PandaPanic Game = new PandaPanic();
-		readonly IntPtr pad;
+		readonly IntPtr[] pads;
 
-		public GameDriver()
+		public GameDriver(int padCount = 1)
 		{
-			pad = VirtualPads.Attach(1)[0];
+			pads = VirtualPads.Attach(padCount);
 			Frames(1);
 		}
 
@@ -30,7 +30,7 @@ namespace PandaPanic.Tests
 			}
 		}
 
-		public void Set(string name, float value) => VirtualPads.Set(pad, name, value);
+		public void Set(string name, float value, int padIndex = 0) => VirtualPads.Set(pads[padIndex], name, value);
 
 		/// <summary>
 		/// Presses a button for two frames and lets it go for two.

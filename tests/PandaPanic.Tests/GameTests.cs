@@ -174,6 +174,25 @@ namespace PandaPanic.Tests
 		}
 
 		[Fact]
+		public void PlayersThreeAndFourStepTheirDPadDistancesOnceAFrame()
+		{
+			using var game = new GameDriver(3);
+			PandaPanic.networkMode = false;
+			Player three = new Player(null, new Vector2(100, 100), new Vector2(960, 544), null);
+			three.setPlayerNum(PlayerIndex.Three);
+			Player four = new Player(null, new Vector2(100, 100), new Vector2(960, 544), null);
+			four.setPlayerNum(PlayerIndex.Four);
+			game.Set("DPadRight", 1, 1);
+			game.Set("B", 1, 2);
+			game.Set("DPadDown", 1, 2);
+			game.Frames(1);
+			three.update();
+			four.update();
+			Assert.Equal(new Vector2(104, 100), three.getPos());
+			Assert.Equal(new Vector2(100, 107.5f), four.getPos());
+		}
+
+		[Fact]
 		public void RoundsCarryScoresOverAndResultsReturnToTheMenu()
 		{
 			using var game = new GameDriver();
