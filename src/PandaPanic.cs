@@ -15,8 +15,7 @@ namespace PandaPanic
     {
 
         /// <summary>
-        /// Besides the same-screen AI count, this value also serves as the millisecond sleep in the
-        /// option-editing screens.
+        /// The number of AI pandas in a same-screen game.
         /// </summary>
         private const int NUM_OF_AI = 50;
 
@@ -868,7 +867,7 @@ namespace PandaPanic
             {
                 // Sleeping 50 ms per frame slows a held D-pad to about one step every 50 ms plus
                 // frame time, rather than one step per frame.
-                Thread.Sleep(NUM_OF_AI);
+                Thread.Sleep(50);
                 // Round time is kept within 15..180. The comparisons stop one step before each
                 // bound.
                 if ((gamePadState.DPad.Right == ButtonState.Pressed || gamePadState.DPad.Up == ButtonState.Pressed) && timePerPoint < 180)
@@ -883,7 +882,7 @@ namespace PandaPanic
             }
             if (editVar == 2)
             {
-                Thread.Sleep(NUM_OF_AI);
+                Thread.Sleep(50);
                 // Round count is kept within 1..25.
                 if ((gamePadState.DPad.Right == ButtonState.Pressed ||
                     gamePadState.DPad.Up == ButtonState.Pressed) &&
@@ -928,7 +927,7 @@ namespace PandaPanic
             }
             if (editVar == 4)
             {
-                Thread.Sleep(NUM_OF_AI);
+                Thread.Sleep(50);
                 // The AI kill score is kept within -25..25.
                 if ((gamePadState.DPad.Right == ButtonState.Pressed ||
                     gamePadState.DPad.Up == ButtonState.Pressed) &&
