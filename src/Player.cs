@@ -235,7 +235,7 @@ namespace PandaPanic
 			batch.Draw(targetText, targetRect, target.playerColor);
 			if (playerIsAlive && pause) this.trail.draw(Color.White, batch, texture);
 			// Every sprite is scaled to 33 by 33 whatever its texture size.
-			batch.Draw(texture, new Rectangle((int)position.X, (int)position.Y, 33, 33), Color.White);
+			batch.Draw(texture, new Rectangle((int)position.X, (int)position.Y, MOVEABLE_SIZE, MOVEABLE_SIZE), Color.White);
 			if (!playerIsAlive) {
 
 				// The enum name is concatenated, e.g. PlayerIndex.Two gives "Two" over "DEAD".
