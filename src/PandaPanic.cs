@@ -129,7 +129,7 @@ namespace PandaPanic
         protected override void Initialize()
         {
             /* ---===INITIALIZING THE GAME MECHANISMS AND MUSIC---=== */
-            var f = new Font(Content.Load<SpriteFont>("text"));
+            new Font(Content.Load<SpriteFont>("text"));
 
             moveables = new List<Moveable>();
             pause = false;
@@ -255,14 +255,6 @@ namespace PandaPanic
                     stateNum = 0;
                 }
             });
-
-            Texture2D pixel = new Texture2D(graphics.GraphicsDevice, 1, 1);
-            pixel.SetData<Color>(new Color[1] { Color.White });
-            Texture2D redBlock = new Texture2D(graphics.GraphicsDevice, 20, 20);
-            Color[] redData = new Color[400];
-            for (int i = 0; i < redData.Length; i++)
-                redData[i] = Color.Red;
-            redBlock.SetData<Color>(redData);
 
             blockTexture = Content.Load<Texture2D>("Textures\\GrassPixel");
 
@@ -1039,8 +1031,6 @@ namespace PandaPanic
                     spriteLists[i][8]
                     );
             }
-            Random ran = new Random();
-            int who = ran.Next(1, 3);
             // Targets form one ring over all players, i → (i + 1) % Count. With four players that
             // is 0→1, 1→2, 2→3, 3→0, so nobody targets themselves.
             for (int i = 0; i < playas.Count; i++)
@@ -1050,7 +1040,7 @@ namespace PandaPanic
 
             /* ---===MAKING THE FONT FOR THIS GAME===--- */
             font = Content.Load<SpriteFont>("text");
-            var f = new Font(font);
+            new Font(font);
             time = new Timer(font, new Vector2(300, 10), timePerPoint);
             base.Initialize();
             entities = new List<Entity>();
@@ -1108,9 +1098,6 @@ namespace PandaPanic
             }
             if (maxPlayers >= 2)
             {
-                Random ellie = new Random();
-                // The Random named ellie is never read. Spawn positions come from fresh Random
-                // instances created inline.
                 if (player2 == null)
                     player2 = new Player(greenPanda, new Vector2(new Random().Next(0, 960), new Random().Next(0, 544)), new Vector2(GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height), pixel);
                 else
