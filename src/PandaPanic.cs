@@ -273,56 +273,56 @@ namespace PandaPanic
             hit = Content.Load<SoundEffect>("Music\\hit_converted");
 
 
-            List<Texture2D> first = new List<Texture2D>();
-            first.Add(pinkPanda = Content.Load<Texture2D>("Textures\\PinkPandaFrontWalk1"));
-            first.Add(pinkPandaDown = Content.Load<Texture2D>("Textures\\PinkPandaBackWalk1"));
-            first.Add(pinkPandaLeft = Content.Load<Texture2D>("Textures\\PinkPandaSideWalkLeft1"));
-            first.Add(pinkPandaRight = Content.Load<Texture2D>("Textures\\PinkPandaSideWalkRight1"));
-            first.Add(pinkPandaDead = Content.Load<Texture2D>("Textures\\PinkPandaDeathLeftSide"));
-            first.Add(pinkPandaFrontStab = Content.Load<Texture2D>("Textures\\PinkFrontStab"));
-            first.Add(pinkPandaBackStab = Content.Load<Texture2D>("Textures\\PinkBackStab"));
-            first.Add(pinkPandaLeftStab = Content.Load<Texture2D>("Textures\\PinkPandaSideViewStabLeft1"));
-            first.Add(pinkPandaRightStab = Content.Load<Texture2D>("Textures\\PinkPandaSideViewStabRight1"));
+            List<Texture2D> pinkSprites = new List<Texture2D>();
+            pinkSprites.Add(pinkPanda = Content.Load<Texture2D>("Textures\\PinkPandaFrontWalk1"));
+            pinkSprites.Add(pinkPandaDown = Content.Load<Texture2D>("Textures\\PinkPandaBackWalk1"));
+            pinkSprites.Add(pinkPandaLeft = Content.Load<Texture2D>("Textures\\PinkPandaSideWalkLeft1"));
+            pinkSprites.Add(pinkPandaRight = Content.Load<Texture2D>("Textures\\PinkPandaSideWalkRight1"));
+            pinkSprites.Add(pinkPandaDead = Content.Load<Texture2D>("Textures\\PinkPandaDeathLeftSide"));
+            pinkSprites.Add(pinkPandaFrontStab = Content.Load<Texture2D>("Textures\\PinkFrontStab"));
+            pinkSprites.Add(pinkPandaBackStab = Content.Load<Texture2D>("Textures\\PinkBackStab"));
+            pinkSprites.Add(pinkPandaLeftStab = Content.Load<Texture2D>("Textures\\PinkPandaSideViewStabLeft1"));
+            pinkSprites.Add(pinkPandaRightStab = Content.Load<Texture2D>("Textures\\PinkPandaSideViewStabRight1"));
 
             /* ---===HERE ARE THE GREEN SPRITES/TEXTURES REF FOR ALL CHARACTERS===--- */
-            List<Texture2D> second = new List<Texture2D>();
-            second.Add(greenPanda = Content.Load<Texture2D>("Textures\\GreenPandaFrontWalk1"));
-            second.Add(greenPandaDown = Content.Load<Texture2D>("Textures\\GreenPandaBackWalk1"));
-            second.Add(greenPandaLeft = Content.Load<Texture2D>("Textures\\GreenPandaSideWalkLeft1"));
-            second.Add(greenPandaRight = Content.Load<Texture2D>("Textures\\GreenPandaSideWalkRight1"));
-            second.Add(greenPandaDead = Content.Load<Texture2D>("Textures\\GreenPandaDeathLeftSide"));
-            second.Add(greenPandaFrontStab = Content.Load<Texture2D>("Textures\\GreenFrontStab"));
-            second.Add(greenPandaBackStab = Content.Load<Texture2D>("Textures\\GreenBackStab"));
-            second.Add(greenPandaLeftStab = Content.Load<Texture2D>("Textures\\GreenPandaSideViewStabLeft1"));
-            second.Add(greenPandaRightStab = Content.Load<Texture2D>("Textures\\GreenPandaSideViewStabRight1"));
+            List<Texture2D> greenSprites = new List<Texture2D>();
+            greenSprites.Add(greenPanda = Content.Load<Texture2D>("Textures\\GreenPandaFrontWalk1"));
+            greenSprites.Add(greenPandaDown = Content.Load<Texture2D>("Textures\\GreenPandaBackWalk1"));
+            greenSprites.Add(greenPandaLeft = Content.Load<Texture2D>("Textures\\GreenPandaSideWalkLeft1"));
+            greenSprites.Add(greenPandaRight = Content.Load<Texture2D>("Textures\\GreenPandaSideWalkRight1"));
+            greenSprites.Add(greenPandaDead = Content.Load<Texture2D>("Textures\\GreenPandaDeathLeftSide"));
+            greenSprites.Add(greenPandaFrontStab = Content.Load<Texture2D>("Textures\\GreenFrontStab"));
+            greenSprites.Add(greenPandaBackStab = Content.Load<Texture2D>("Textures\\GreenBackStab"));
+            greenSprites.Add(greenPandaLeftStab = Content.Load<Texture2D>("Textures\\GreenPandaSideViewStabLeft1"));
+            greenSprites.Add(greenPandaRightStab = Content.Load<Texture2D>("Textures\\GreenPandaSideViewStabRight1"));
 
             /* ---===HERE ARE THE BLUE SPRITES/TEXTURES REF FOR ALL CHARACTERS===--- */
-            List<Texture2D> third = new List<Texture2D>();
-            third.Add(bluePanda = Content.Load<Texture2D>("Textures\\BluePandaFrontWalk1"));
-            third.Add(bluePandaDown = Content.Load<Texture2D>("Textures\\BluePandaBackWalk1"));
-            third.Add(bluePandaLeft = Content.Load<Texture2D>("Textures\\BluePandaSideWalkLeft1"));
-            third.Add(bluePandaRight = Content.Load<Texture2D>("Textures\\BluePandaSideWalkRight1"));
-            third.Add(bluePandaDead = Content.Load<Texture2D>("Textures\\BluePandaDeathLeftSide"));
-            third.Add(bluePandaFrontStab = Content.Load<Texture2D>("Textures\\BlueFrontStab"));
-            third.Add(bluePandaBackStab = Content.Load<Texture2D>("Textures\\BlueBackStab"));
-            third.Add(bluePandaLeftStab = Content.Load<Texture2D>("Textures\\BluePandaSideViewStabLeft1"));
-            third.Add(bluePandaRightStab = Content.Load<Texture2D>("Textures\\BluePandaSideViewStabRight1"));
+            List<Texture2D> blueSprites = new List<Texture2D>();
+            blueSprites.Add(bluePanda = Content.Load<Texture2D>("Textures\\BluePandaFrontWalk1"));
+            blueSprites.Add(bluePandaDown = Content.Load<Texture2D>("Textures\\BluePandaBackWalk1"));
+            blueSprites.Add(bluePandaLeft = Content.Load<Texture2D>("Textures\\BluePandaSideWalkLeft1"));
+            blueSprites.Add(bluePandaRight = Content.Load<Texture2D>("Textures\\BluePandaSideWalkRight1"));
+            blueSprites.Add(bluePandaDead = Content.Load<Texture2D>("Textures\\BluePandaDeathLeftSide"));
+            blueSprites.Add(bluePandaFrontStab = Content.Load<Texture2D>("Textures\\BlueFrontStab"));
+            blueSprites.Add(bluePandaBackStab = Content.Load<Texture2D>("Textures\\BlueBackStab"));
+            blueSprites.Add(bluePandaLeftStab = Content.Load<Texture2D>("Textures\\BluePandaSideViewStabLeft1"));
+            blueSprites.Add(bluePandaRightStab = Content.Load<Texture2D>("Textures\\BluePandaSideViewStabRight1"));
 
-            List<Texture2D> fourth = new List<Texture2D>();
-            fourth.Add(whitePanda = Content.Load<Texture2D>("Textures\\WhitePandaFrontWalk1"));
-            fourth.Add(whitePandaDown = Content.Load<Texture2D>("Textures\\WhitePandaBackWalk1"));
-            fourth.Add(whitePandaLeft = Content.Load<Texture2D>("Textures\\WhitePandaSideWalkLeft1"));
-            fourth.Add(whitePandaRight = Content.Load<Texture2D>("Textures\\WhitePandaSideWalkRight1"));
-            fourth.Add(whitePandaDead = Content.Load<Texture2D>("Textures\\WhitePandaDeathLeftSide"));
-            fourth.Add(whitePandaFrontStab = Content.Load<Texture2D>("Textures\\WhiteFrontStab"));
-            fourth.Add(whitePandaBackStab = Content.Load<Texture2D>("Textures\\WhiteBackStab"));
-            fourth.Add(whitePandaLeftStab = Content.Load<Texture2D>("Textures\\WhitePandaSideViewStabLeft1"));
-            fourth.Add(whitePandaRightStab = Content.Load<Texture2D>("Textures\\WhitePandaSideViewStabRight1"));
+            List<Texture2D> whiteSprites = new List<Texture2D>();
+            whiteSprites.Add(whitePanda = Content.Load<Texture2D>("Textures\\WhitePandaFrontWalk1"));
+            whiteSprites.Add(whitePandaDown = Content.Load<Texture2D>("Textures\\WhitePandaBackWalk1"));
+            whiteSprites.Add(whitePandaLeft = Content.Load<Texture2D>("Textures\\WhitePandaSideWalkLeft1"));
+            whiteSprites.Add(whitePandaRight = Content.Load<Texture2D>("Textures\\WhitePandaSideWalkRight1"));
+            whiteSprites.Add(whitePandaDead = Content.Load<Texture2D>("Textures\\WhitePandaDeathLeftSide"));
+            whiteSprites.Add(whitePandaFrontStab = Content.Load<Texture2D>("Textures\\WhiteFrontStab"));
+            whiteSprites.Add(whitePandaBackStab = Content.Load<Texture2D>("Textures\\WhiteBackStab"));
+            whiteSprites.Add(whitePandaLeftStab = Content.Load<Texture2D>("Textures\\WhitePandaSideViewStabLeft1"));
+            whiteSprites.Add(whitePandaRightStab = Content.Load<Texture2D>("Textures\\WhitePandaSideViewStabRight1"));
 
-            spriteLists.Add(first);
-            spriteLists.Add(third);
-            spriteLists.Add(second);
-            spriteLists.Add(fourth);
+            spriteLists.Add(pinkSprites);
+            spriteLists.Add(blueSprites);
+            spriteLists.Add(greenSprites);
+            spriteLists.Add(whiteSprites);
             // Network setup runs at startup and ends by setting state 0, so the menus open with
             // board, AI and timer already built.
             setupForNetwork();
