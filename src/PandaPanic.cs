@@ -1123,30 +1123,30 @@ namespace PandaPanic
                 player4.setPlayerNum(PlayerIndex.Four);
                 player4.initWhiteSprites(whitePanda, whitePandaDown, whitePandaLeft, whitePandaRight, whitePandaDead, whitePandaBackStab, whitePandaFrontStab,whitePandaLeftStab,whitePandaRightStab);
             }
-            // Every branch gives each player a target other than itself. ans, in 2..4, picks
-            // player1's target. The reroll loop then keeps ins in a range that yields a consistent
-            // pairing: either two mutual pairs or one four-player ring. For example, case 2 with
-            // ins1 = 4 gives the ring 1→2→4→3→1.
+            // Every branch gives each player a target other than itself. player1Target, in 2..4,
+            // picks player1's target. The reroll loop then keeps player2's target in a range that
+            // yields a consistent pairing: either two mutual pairs or one four-player ring. For
+            // example, case 2 with player2Target1 = 4 gives the ring 1→2→4→3→1.
             if (maxPlayers == 4)
             {
-                Random der = new Random();
-                int ans = der.Next(2, 5);
-                switch (ans)
+                Random random = new Random();
+                int player1Target = random.Next(2, 5);
+                switch (player1Target)
                 {
                     case 2:
                         player1.setTarget(player2);
-                        // der.Next(1, 5) returns 1..4, and the loop rejects 2, so ins1 ends up as
-                        // 1, 3 or 4. Each of those three values has its own branch below.
-                        int ins1 = der.Next(1, 5);
-                        while (ins1 == 2)
-                            ins1 = der.Next(1, 5);
-                        if (ins1 == 1)
+                        // random.Next(1, 5) returns 1..4, and the loop rejects 2, so player2Target1
+                        // ends up as 1, 3 or 4. Each of those three values has its own branch below.
+                        int player2Target1 = random.Next(1, 5);
+                        while (player2Target1 == 2)
+                            player2Target1 = random.Next(1, 5);
+                        if (player2Target1 == 1)
                         {
                             player2.setTarget(player1);
                             player3.setTarget(player4);
                             player4.setTarget(player3);
                         }
-                        else if (ins1 == 3)
+                        else if (player2Target1 == 3)
                         {
                             player2.setTarget(player3);
                             player3.setTarget(player4);
@@ -1161,12 +1161,12 @@ namespace PandaPanic
                         break;
                     case 3:
                         player1.setTarget(player3);
-                        // Here 2 and 3 are rejected, so ins2 is 1 or 4. The else branch therefore
-                        // covers exactly ins2 == 4.
-                        int ins2 = der.Next(1, 5);
-                        while (ins2 == 3 || ins2 == 2)
-                            ins2 = der.Next(1, 5);
-                        if (ins2 == 1)
+                        // Here 2 and 3 are rejected, so player2Target2 is 1 or 4. The else branch
+                        // therefore covers exactly player2Target2 == 4.
+                        int player2Target2 = random.Next(1, 5);
+                        while (player2Target2 == 3 || player2Target2 == 2)
+                            player2Target2 = random.Next(1, 5);
+                        if (player2Target2 == 1)
                         {
                             player2.setTarget(player1);
                             player3.setTarget(player4);
@@ -1181,12 +1181,12 @@ namespace PandaPanic
                         break;
                     case 4:
                         player1.setTarget(player4);
-                        // Here 2 and 4 are rejected, so ins3 is 1 or 3. The else branch therefore
-                        // covers exactly ins3 == 3.
-                        int ins3 = der.Next(1, 5);
-                        while (ins3 == 4 || ins3 == 2)
-                            ins3 = der.Next(1, 5);
-                        if (ins3 == 1)
+                        // Here 2 and 4 are rejected, so player2Target3 is 1 or 3. The else branch
+                        // therefore covers exactly player2Target3 == 3.
+                        int player2Target3 = random.Next(1, 5);
+                        while (player2Target3 == 4 || player2Target3 == 2)
+                            player2Target3 = random.Next(1, 5);
+                        if (player2Target3 == 1)
                         {
                             player2.setTarget(player1);
                             player3.setTarget(player2);
@@ -1203,11 +1203,11 @@ namespace PandaPanic
             }
             else if (maxPlayers == 3)
             {
-                Random der = new Random();
-                // der.Next(2, 4) returns 2 or 3, so the switch always hits a case. Both cases form
+                Random random = new Random();
+                // random.Next(2, 4) returns 2 or 3, so the switch always hits a case. Both cases form
                 // a three-player ring in opposite directions, so no one targets themselves.
-                int ans = der.Next(2, 4);
-                switch (ans)
+                int player1Target = random.Next(2, 4);
+                switch (player1Target)
                 {
                     case 2:
                         player1.setTarget(player2);
