@@ -1047,13 +1047,13 @@ namespace PandaPanic
             rand = new Random();
             for (int i = 0; i < 20; i++)
             {
-                AI knight = new AI(pixel, rand, new Vector2(GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height));
-                knight.type = rand.Next(4);
-                knight.initPinkSprites(pinkPanda, pinkPandaDown, pinkPandaLeft, pinkPandaRight, pinkPandaDead);
-                knight.initGreenSprites(greenPanda, greenPandaDown, greenPandaLeft, greenPandaRight, greenPandaDead);
-                knight.initBlueSprites(bluePanda, bluePandaDown, bluePandaLeft, bluePandaRight, bluePandaDead);
-                knight.initWhiteSprites(whitePanda, whitePandaDown, whitePandaLeft, whitePandaRight, whitePandaDead);
-                moveables.Add(knight);
+                AI ai = new AI(pixel, rand, new Vector2(GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height));
+                ai.type = rand.Next(4);
+                ai.initPinkSprites(pinkPanda, pinkPandaDown, pinkPandaLeft, pinkPandaRight, pinkPandaDead);
+                ai.initGreenSprites(greenPanda, greenPandaDown, greenPandaLeft, greenPandaRight, greenPandaDead);
+                ai.initBlueSprites(bluePanda, bluePandaDown, bluePandaLeft, bluePandaRight, bluePandaDead);
+                ai.initWhiteSprites(whitePanda, whitePandaDown, whitePandaLeft, whitePandaRight, whitePandaDead);
+                moveables.Add(ai);
             }
 
             // The screen limits are based on the first networked player's texture size, like the
@@ -1260,13 +1260,13 @@ namespace PandaPanic
             // NUM_OF_AI (50) AI pandas fill a same-screen game. The networked setup creates 20.
             for (int i = 0; i < NUM_OF_AI; i++)
             {
-                AI knight = new AI(pixel, rand, new Vector2(GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height));
-                knight.type = rand.Next(4);
-                knight.initPinkSprites(pinkPanda, pinkPandaDown, pinkPandaLeft, pinkPandaRight, pinkPandaDead);
-                knight.initGreenSprites(greenPanda, greenPandaDown, greenPandaLeft, greenPandaRight, greenPandaDead);
-                knight.initBlueSprites(bluePanda, bluePandaDown, bluePandaLeft, bluePandaRight, bluePandaDead);
-                knight.initWhiteSprites(whitePanda, whitePandaDown, whitePandaLeft, whitePandaRight, whitePandaDead);
-                moveables.Add(knight);
+                AI ai = new AI(pixel, rand, new Vector2(GraphicsDevice.Viewport.Width, GraphicsDevice.Viewport.Height));
+                ai.type = rand.Next(4);
+                ai.initPinkSprites(pinkPanda, pinkPandaDown, pinkPandaLeft, pinkPandaRight, pinkPandaDead);
+                ai.initGreenSprites(greenPanda, greenPandaDown, greenPandaLeft, greenPandaRight, greenPandaDead);
+                ai.initBlueSprites(bluePanda, bluePandaDown, bluePandaLeft, bluePandaRight, bluePandaDead);
+                ai.initWhiteSprites(whitePanda, whitePandaDown, whitePandaLeft, whitePandaRight, whitePandaDead);
+                moveables.Add(ai);
             }
 
             // The bounds subtract the sprite size so that a position at maxX or maxY still keeps
@@ -1308,13 +1308,13 @@ namespace PandaPanic
         /// </summary>
         public void killAi(int index)
         {
-            AI me = (AI)moveables[index];
-            me.playerIsAlive = false;
-            me.dead = true;
-            me.speed.X = 0;
-            me.speed.Y = 0;
-            me.type = 5;
-            me.texture = whitePandaDead;
+            AI ai = (AI)moveables[index];
+            ai.playerIsAlive = false;
+            ai.dead = true;
+            ai.speed.X = 0;
+            ai.speed.Y = 0;
+            ai.type = 5;
+            ai.texture = whitePandaDead;
         }
 
         /// <summary>
