@@ -186,7 +186,7 @@ namespace PandaPanic
 					}
 					if (moveType == 5)
 					{
-						AI01();
+						AIaxisAligned();
 					}
 
 				}
@@ -194,11 +194,11 @@ namespace PandaPanic
 				{
 					case 0:
 						if (counter.isReady())
-							AI01();
+							AIaxisAligned();
 						position += speed; break;
 					case 1:
 						if (counter.isReady())
-							AI02();
+							AIanyDirection();
 						position += speed; break;
 					case 2:
 						if (counter.isReady())
@@ -220,7 +220,7 @@ namespace PandaPanic
 			base.update();
 		}
 
-		void AI01()
+		void AIaxisAligned()
 		{
 			if (random.Next(2) == 0)
 			{
@@ -233,7 +233,7 @@ namespace PandaPanic
 				speed.Y = random.Next(-MAX_SPEED, MAX_SPEED);
 			}
 		}
-		void AI02()
+		void AIanyDirection()
 		{
 			speed.X = random.Next(-MAX_SPEED, MAX_SPEED);
 			speed.Y = random.Next(-MAX_SPEED, MAX_SPEED);
