@@ -63,7 +63,7 @@ namespace PandaPanic
 		private Texture2D rightsprite;
 		private Texture2D deadsprite;
 		private Texture2D backStab;
-		private Texture2D frontStabb;
+		private Texture2D frontStab;
 		private Texture2D leftStab;
 		private Texture2D rightStab;
 
@@ -172,7 +172,7 @@ namespace PandaPanic
 			downsprite = PD;
 			deadsprite = PDead;
 
-			frontStabb = PDS;
+			frontStab = PDS;
 			backStab = PUS;
 			leftStab = PLS;
 			rightStab = PRS;
@@ -351,7 +351,7 @@ namespace PandaPanic
 					else if (Keyboard.GetState().IsKeyDown(Keys.D))
 						setTexture(rightStab);
 					else if (Keyboard.GetState().IsKeyDown(Keys.S))
-						setTexture(frontStabb);
+						setTexture(frontStab);
 					attack ();
 				}
 				if (Keyboard.GetState ().IsKeyUp (Keys.M)) {
